@@ -1,0 +1,5 @@
+namespace AppList.Config{
+	public class Display {
+		public static int Number { get; set; }
+	}
+}

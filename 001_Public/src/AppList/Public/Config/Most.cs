@@ -1,0 +1,5 @@
+namespace AppList.Config {
+    public class Most {
+        public static bool Top { get; set;}
+    }
+}

@@ -1,0 +1,5 @@
+namespace AppList.Config {
+	public class ColorComp {
+		public static string EliColor { get; set;}
+	}
+}

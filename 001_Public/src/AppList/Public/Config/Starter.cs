@@ -1,0 +1,5 @@
+namespace AppList.Config {
+	public class starter {
+		public static bool startup { get; set; }
+	}
+}
