@@ -12,7 +12,7 @@ namespace Syncro
     {
         private delegate void update_app();
         private delegate void update_ex();
-        ActiveWindow aw = new ActiveWindow();
+        ActiveWin aw = new ActiveWin();
         
         update_app upa = null;
         update_ex upe = null;

@@ -7,6 +7,7 @@ using System.Reflection;
 using SHDocVw;
 using Syncro;
 using AppList;
+using Config = AppList.Config;
 using System.Diagnostics;
 using Tools;
 
