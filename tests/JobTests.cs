@@ -156,6 +156,7 @@ public class JobTests : IDisposable
     [Fact]
     public void OnlyProcessesWithAnExistingWindowTitleAreValid()
     {
+        Window("");
         Window("Existing");
 
         Assert.False(Tools.TProperty.ValidProcess("mono", ""));
