@@ -4,7 +4,6 @@
    Strings are UTF-16 as on Windows; titles are kept in X as Latin-1. With no display every call answers 0. */
 #include <stdint.h>
 #include <stdlib.h>
-#include <string.h>
 #include <unistd.h>
 #include <X11/Xlib.h>
 #include <X11/Xutil.h>
