@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Runtime.InteropServices;
+using System.Threading;
 using AppList;
 using Startup;
 using Syncro;
@@ -133,6 +134,33 @@ public class JobTests : IDisposable
         Assert.False(Task.screen.ContainsKey(closed.ToInt32()));
         Assert.True(Task.bar.ContainsKey(open.ToInt32()));
         Assert.True(Task.screen.ContainsKey(open.ToInt32()));
+    }
+
+    [Fact]
+    public void AProgramClosingWhileScreensSwitchBreaksNoLoop()
+    {
+        new init(new List<string>());
+        int pid = Process.GetCurrentProcess().Id;
+        IntPtr first = Window("First"), second = Window("Second");
+        ManualResetEvent done = new ManualResetEvent(false);
+        Thread exits = new Thread(() => { while (!done.WaitOne(0)) DeleteTask.appDelete(pid); });
+        exits.Start();
+        try
+        {
+            for (int n = 0; n < 100; n++)
+            {
+                Add.toTask(first, 0, "First");
+                Add.toTask(second, 1, "Second");
+                Syncro.View.ShowWindow(n % 2);
+                Change.windowRollBack(0);
+                RollBack.Roll();
+            }
+        }
+        finally
+        {
+            done.Set();
+            exits.Join();
+        }
     }
 
     [Fact]

@@ -58,12 +58,15 @@ namespace Startup
                 return;
             Button button = (Button)sender;
             ContextMenuStrip menu = new ContextMenuStrip();
-            foreach (int pid in AppList.Task.bar.Keys)
+            lock (AppList.Task.sync)
             {
-                foreach (string title in AppList.Task.bar[pid].Keys)
+                foreach (int pid in AppList.Task.bar.Keys)
                 {
-                    IntPtr hwnd = AppList.Task.bar[pid][title];
-                    menu.Items.Add(title, null, (s, a) => send(hwnd, title, (int)button.Tag));
+                    foreach (string title in AppList.Task.bar[pid].Keys)
+                    {
+                        IntPtr hwnd = AppList.Task.bar[pid][title];
+                        menu.Items.Add(title, null, (s, a) => send(hwnd, title, (int)button.Tag));
+                    }
                 }
             }
             menu.Show(button, e.Location);

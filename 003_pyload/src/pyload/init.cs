@@ -23,7 +23,10 @@ namespace Startup
             {
                 initList();
                 ExceptList(ref exterlist);
-                Softlist();
+                lock (Task.sync)
+                {
+                    Softlist();
+                }
             }
             catch (Exception x)
             {

@@ -11,8 +11,11 @@ namespace Syncro
         {
             try
             {
-                AppList.Task.bar.Remove(pid);
-                AppList.Task.screen.Remove(pid);
+                lock (AppList.Task.sync)
+                {
+                    AppList.Task.bar.Remove(pid);
+                    AppList.Task.screen.Remove(pid);
+                }
             }
             catch (Exception ex)
             {

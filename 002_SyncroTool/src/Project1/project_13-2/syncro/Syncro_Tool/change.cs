@@ -19,12 +19,15 @@ namespace Syncro
                 {
                     if (title != string.Empty && !AppList.ExceptionList.externalList.Contains(title) && !AppList.ExceptionList.internalList.Contains(title))
                     {
-                        foreach (int pid in AppList.Task.screen.Keys)
+                        lock (AppList.Task.sync)
                         {
-                            if (AppList.Task.screen[pid].ContainsKey(title))
+                            foreach (int pid in AppList.Task.screen.Keys)
                             {
-                                AppList.Task.screen[pid][title] = scr;
-                                Tools.View.HideWindowInTaskbar(AppList.Task.bar[pid][title]);
+                                if (AppList.Task.screen[pid].ContainsKey(title))
+                                {
+                                    AppList.Task.screen[pid][title] = scr;
+                                    Tools.View.HideWindowInTaskbar(AppList.Task.bar[pid][title]);
+                                }
                             }
                         }
                     }
@@ -55,24 +58,27 @@ namespace Syncro
         // Function to roll back to the start point when program closes
         public static void windowRollBack(int num)
         {
-            List<string> l = new List<string>();
-            foreach (int pid in AppList.Task.screen.Keys)
+            lock (AppList.Task.sync)
             {
-                foreach (string window in AppList.Task.screen[pid].Keys)
+                List<string> l = new List<string>();
+                foreach (int pid in AppList.Task.screen.Keys)
                 {
-                    if (AppList.Task.screen[pid][window] > num)
+                    foreach (string window in AppList.Task.screen[pid].Keys)
                     {
-                        l.Add(window);
+                        if (AppList.Task.screen[pid][window] > num)
+                        {
+                            l.Add(window);
+                        }
                     }
                 }
-            }
-            foreach (int pid in AppList.Task.screen.Keys)
-            {
-                for (int i = 0; i < l.Count; i++)
+                foreach (int pid in AppList.Task.screen.Keys)
                 {
-                    if (AppList.Task.screen[pid].ContainsKey(l[i]))
+                    for (int i = 0; i < l.Count; i++)
                     {
-                        AppList.Task.screen[pid][l[i]] = num;
+                        if (AppList.Task.screen[pid].ContainsKey(l[i]))
+                        {
+                            AppList.Task.screen[pid][l[i]] = num;
+                        }
                     }
                 }
             }

@@ -4,12 +4,15 @@ namespace Syncro
     {
         public static void Roll()
         {
-            foreach (int pid in AppList.Task.bar.Keys)
+            lock (AppList.Task.sync)
             {
-
-                foreach (string window in AppList.Task.bar[pid].Keys)
+                foreach (int pid in AppList.Task.bar.Keys)
                 {
-                    Tools.View.ShowWindowInTaskbar(AppList.Task.bar[pid][window]);
+
+                    foreach (string window in AppList.Task.bar[pid].Keys)
+                    {
+                        Tools.View.ShowWindowInTaskbar(AppList.Task.bar[pid][window]);
+                    }
                 }
             }
         }

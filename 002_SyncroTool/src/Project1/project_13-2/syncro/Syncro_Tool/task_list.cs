@@ -12,25 +12,28 @@ namespace Syncro
         // Function to add to appropriate lists
         public static void toTask(IntPtr handler, int screen, string title)
         {
-                if (!AppList.Task.bar.ContainsKey(getPID(handler.ToInt32())) && !AppList.ExceptionList.externalList.Contains(TProperty.getActiveWindow(handler)) && !AppList.ExceptionList.internalList.Contains(TProperty.getActiveWindow(handler))&&!AppList.ExceptionList.internalList.Contains(Process.GetProcessById(TProperty.GetProcessThreadFromWindow(handler.ToInt32())).ProcessName))
+                lock (AppList.Task.sync)
                 {
-                    AppList.Task.bar.Add(getPID(handler.ToInt32()), new Dictionary<string, IntPtr>());
-                    AppList.Task.screen.Add(getPID(handler.ToInt32()), new Dictionary<string, int>());
-                    AppList.Task.bar[getPID(handler.ToInt32())].Add(title, handler);
-                    AppList.Task.screen[getPID(handler.ToInt32())].Add(title, screen);
-                }
-                else
-                {
-                    if (!AppList.ExceptionList.externalList.Contains(TProperty.getActiveWindow(handler)) && !AppList.ExceptionList.internalList.Contains(TProperty.getActiveWindow(handler))&&!AppList.ExceptionList.internalList.Contains(Process.GetProcessById(TProperty.GetProcessThreadFromWindow(handler.ToInt32())).ProcessName))
+                    if (!AppList.Task.bar.ContainsKey(getPID(handler.ToInt32())) && !AppList.ExceptionList.externalList.Contains(TProperty.getActiveWindow(handler)) && !AppList.ExceptionList.internalList.Contains(TProperty.getActiveWindow(handler))&&!AppList.ExceptionList.internalList.Contains(Process.GetProcessById(TProperty.GetProcessThreadFromWindow(handler.ToInt32())).ProcessName))
                     {
-                        if (AppList.Task.bar[getPID(handler.ToInt32())].ContainsKey(title))
+                        AppList.Task.bar.Add(getPID(handler.ToInt32()), new Dictionary<string, IntPtr>());
+                        AppList.Task.screen.Add(getPID(handler.ToInt32()), new Dictionary<string, int>());
+                        AppList.Task.bar[getPID(handler.ToInt32())].Add(title, handler);
+                        AppList.Task.screen[getPID(handler.ToInt32())].Add(title, screen);
+                    }
+                    else
+                    {
+                        if (!AppList.ExceptionList.externalList.Contains(TProperty.getActiveWindow(handler)) && !AppList.ExceptionList.internalList.Contains(TProperty.getActiveWindow(handler))&&!AppList.ExceptionList.internalList.Contains(Process.GetProcessById(TProperty.GetProcessThreadFromWindow(handler.ToInt32())).ProcessName))
                         {
-                            AppList.Task.bar[getPID(handler.ToInt32())][title] = handler;
-                        }
-                        else
-                        {
-                            AppList.Task.bar[getPID(handler.ToInt32())].Add(title, handler);
-                            AppList.Task.screen[getPID(handler.ToInt32())].Add(title, screen);
+                            if (AppList.Task.bar[getPID(handler.ToInt32())].ContainsKey(title))
+                            {
+                                AppList.Task.bar[getPID(handler.ToInt32())][title] = handler;
+                            }
+                            else
+                            {
+                                AppList.Task.bar[getPID(handler.ToInt32())].Add(title, handler);
+                                AppList.Task.screen[getPID(handler.ToInt32())].Add(title, screen);
+                            }
                         }
                     }
                 }

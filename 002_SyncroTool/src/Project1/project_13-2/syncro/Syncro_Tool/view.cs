@@ -13,25 +13,28 @@ namespace Syncro
         {
             try
             {
-                foreach (int pid in AppList.Task.screen.Keys)
+                lock (AppList.Task.sync)
                 {
-
-                    foreach (string window in AppList.Task.bar[pid].Keys)
+                    foreach (int pid in AppList.Task.screen.Keys)
                     {
-                        if (!allowed(window, AppList.Task.bar[pid][window]))
-                        {
-                            if (AppList.Task.bar.ContainsKey(pid))
-                            {
-                                if (AppList.Task.bar[pid].ContainsKey(window))
-                                {
-                                    if ((screen == AppList.Task.screen[pid][window]))
-                                    {
-                                        Tools.View.ShowWindowInTaskbar(AppList.Task.bar[pid][window]);
-                                    }
-                                    else
-                                    {
-                                        Tools.View.HideWindowInTaskbar(AppList.Task.bar[pid][window]);
 
+                        foreach (string window in AppList.Task.bar[pid].Keys)
+                        {
+                            if (!allowed(window, AppList.Task.bar[pid][window]))
+                            {
+                                if (AppList.Task.bar.ContainsKey(pid))
+                                {
+                                    if (AppList.Task.bar[pid].ContainsKey(window))
+                                    {
+                                        if ((screen == AppList.Task.screen[pid][window]))
+                                        {
+                                            Tools.View.ShowWindowInTaskbar(AppList.Task.bar[pid][window]);
+                                        }
+                                        else
+                                        {
+                                            Tools.View.HideWindowInTaskbar(AppList.Task.bar[pid][window]);
+
+                                        }
                                     }
                                 }
                             }
