@@ -61,25 +61,25 @@ namespace Startup
                 foreach (var app in allApp.appHandlers())
                 {
 
-                    int ThreadId = TProperty.GetProcessThreadFromWindow(app.ToInt32());
+                    int pid = TProperty.GetProcessIdFromWindow(app.ToInt32());
 
-                    if (!Task.bar.ContainsKey(ThreadId))
+                    if (!Task.bar.ContainsKey(pid))
                     {
 
-                        Task.bar.Add(ThreadId, new Dictionary<string, IntPtr>());
+                        Task.bar.Add(pid, new Dictionary<string, IntPtr>());
 
-                        Task.screen.Add(ThreadId, new Dictionary<string, int>());
+                        Task.screen.Add(pid, new Dictionary<string, int>());
 
-                        Task.bar[ThreadId].Add(TProperty.getActiveWindow(app), app);
+                        Task.bar[pid].Add(TProperty.getWindowTitle(app), app);
 
-                        Task.screen[ThreadId].Add(TProperty.getActiveWindow(app), 0);
+                        Task.screen[pid].Add(TProperty.getWindowTitle(app), 0);
 
                     }
 
                     else
                     {
-                        Task.bar[ThreadId].Add(TProperty.getActiveWindow(app), app);
-                        Task.screen[ThreadId].Add(TProperty.getActiveWindow(app), 0);
+                        Task.bar[pid].Add(TProperty.getWindowTitle(app), app);
+                        Task.screen[pid].Add(TProperty.getWindowTitle(app), 0);
 
                     }
 
@@ -95,9 +95,9 @@ namespace Startup
 
                     Task.screen.Add(app.ToInt32(), new Dictionary<string, int>());
 
-                    Task.bar[app.ToInt32()].Add(TProperty.getActiveWindow(app), app);
+                    Task.bar[app.ToInt32()].Add(TProperty.getWindowTitle(app), app);
 
-                    Task.screen[app.ToInt32()].Add(TProperty.getActiveWindow(app), 0);
+                    Task.screen[app.ToInt32()].Add(TProperty.getWindowTitle(app), 0);
 
                 }
 

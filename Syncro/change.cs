@@ -83,14 +83,14 @@ namespace Syncro
                 }
             }
         }
-            private static int getPID(int pid)
+            private static int getPID(int hwnd)
             {
                 try
                 {
-                    Process proc = Process.GetProcessById(Tools.TProperty.GetProcessThreadFromWindow(pid));
+                    Process proc = Process.GetProcessById(Tools.TProperty.GetProcessIdFromWindow(hwnd));
                     if (proc.ProcessName.ToLower() == "explorer")
                         return 0;
-                    return Tools.TProperty.GetProcessThreadFromWindow(pid);
+                    return Tools.TProperty.GetProcessIdFromWindow(hwnd);
                 }
                 catch(Exception ex)
                 {

@@ -62,7 +62,7 @@ namespace Syncro
                 foreach (InternetExplorer ie in shellWindows)
                 {
                     IntPtr ie_id = new IntPtr(ie.HWND);
-                    Syncro.Add.toTask(ie_id, Syncro.ActiveWin.number, TProperty.getActiveWindow(ie_id));
+                    Syncro.Add.toTask(ie_id, Syncro.ActiveWin.number, TProperty.getWindowTitle(ie_id));
                 }
 
             }

@@ -14,7 +14,7 @@ namespace Syncro
         {
                 lock (AppList.Task.sync)
                 {
-                    if (!AppList.Task.bar.ContainsKey(getPID(handler.ToInt32())) && !AppList.ExceptionList.externalList.Contains(TProperty.getActiveWindow(handler)) && !AppList.ExceptionList.internalList.Contains(TProperty.getActiveWindow(handler))&&!AppList.ExceptionList.internalList.Contains(Process.GetProcessById(TProperty.GetProcessThreadFromWindow(handler.ToInt32())).ProcessName))
+                    if (!AppList.Task.bar.ContainsKey(getPID(handler.ToInt32())) && !AppList.ExceptionList.externalList.Contains(TProperty.getWindowTitle(handler)) && !AppList.ExceptionList.internalList.Contains(TProperty.getWindowTitle(handler))&&!AppList.ExceptionList.internalList.Contains(Process.GetProcessById(TProperty.GetProcessIdFromWindow(handler.ToInt32())).ProcessName))
                     {
                         AppList.Task.bar.Add(getPID(handler.ToInt32()), new Dictionary<string, IntPtr>());
                         AppList.Task.screen.Add(getPID(handler.ToInt32()), new Dictionary<string, int>());
@@ -23,7 +23,7 @@ namespace Syncro
                     }
                     else
                     {
-                        if (!AppList.ExceptionList.externalList.Contains(TProperty.getActiveWindow(handler)) && !AppList.ExceptionList.internalList.Contains(TProperty.getActiveWindow(handler))&&!AppList.ExceptionList.internalList.Contains(Process.GetProcessById(TProperty.GetProcessThreadFromWindow(handler.ToInt32())).ProcessName))
+                        if (!AppList.ExceptionList.externalList.Contains(TProperty.getWindowTitle(handler)) && !AppList.ExceptionList.internalList.Contains(TProperty.getWindowTitle(handler))&&!AppList.ExceptionList.internalList.Contains(Process.GetProcessById(TProperty.GetProcessIdFromWindow(handler.ToInt32())).ProcessName))
                         {
                             if (AppList.Task.bar[getPID(handler.ToInt32())].ContainsKey(title))
                             {
@@ -39,14 +39,14 @@ namespace Syncro
                 }
             
         }
-        private static int getPID(int pid)
+        private static int getPID(int hwnd)
         {
             try
             {
-                Process proc = Process.GetProcessById(TProperty.GetProcessThreadFromWindow(pid));
+                Process proc = Process.GetProcessById(TProperty.GetProcessIdFromWindow(hwnd));
                 if (proc.ProcessName.ToLower() == "explorer")
-                    return pid;
-                return Tools.TProperty.GetProcessThreadFromWindow(pid);
+                    return hwnd;
+                return Tools.TProperty.GetProcessIdFromWindow(hwnd);
             
             }
             catch(Exception ex)

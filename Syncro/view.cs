@@ -52,14 +52,14 @@ namespace Syncro
         private static bool allowed(string name, IntPtr HWND)
         {
             
-            Process p_id = Process.GetProcessById(Tools.TProperty.GetProcessThreadFromWindow(HWND.ToInt32()));
+            Process proc = Process.GetProcessById(Tools.TProperty.GetProcessIdFromWindow(HWND.ToInt32()));
             if (AppList.ExceptionList.externalList.Contains(name))
                 return true;
             if (AppList.ExceptionList.internalList.Contains(name))
                 return true;
-            if (AppList.ExceptionList.externalList.Contains(p_id.ProcessName))
+            if (AppList.ExceptionList.externalList.Contains(proc.ProcessName))
                 return true;
-            if (AppList.ExceptionList.internalList.Contains(p_id.ProcessName))
+            if (AppList.ExceptionList.internalList.Contains(proc.ProcessName))
                 return true;
             return false;
 

@@ -16,7 +16,7 @@ namespace Tools
         private static extern IntPtr FindWindow(string className, string title);
 
         // Function to get id of process that owns the window
-        public static int GetProcessThreadFromWindow(int hwnd)
+        public static int GetProcessIdFromWindow(int hwnd)
         {
             int pid;
             GetWindowThreadProcessId(new IntPtr(hwnd), out pid);
@@ -24,7 +24,7 @@ namespace Tools
         }
 
         // Function to get title of window
-        public static string getActiveWindow(IntPtr hwnd)
+        public static string getWindowTitle(IntPtr hwnd)
         {
             StringBuilder title = new StringBuilder(256);
             GetWindowText(hwnd, title, title.Capacity);
